@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using ELNOVO.Manager;
+using Global;
 
 namespace Data
 {
@@ -36,6 +37,10 @@ namespace Data
         public void init()
         {
             readFromSavedData();
+
+            // Progress per mode, read by the lobby's SetMode and by GameControl.
+            GLOBAL.iLevel = new int[(int)DEFINE.MODE.NUM];
+            GLOBAL.bLevelCleared = DEFINE.MAX_LEVEL.Select(_max => new bool[_max]).ToArray();
         }
 
          /// <summary>

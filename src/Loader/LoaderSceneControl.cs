@@ -1,7 +1,5 @@
 using UnityEngine;
 using ELNOVO.Manager;
-using BO.Widgets;
-using BO.Info;
 using DG.Tweening;
 using System.Collections;
 using Global;

@@ -193,8 +193,8 @@ namespace ELNOVO.Manager
             // _name must not be null here. The static BGM wrapper checks that before calling.
             if (_name.Length < 1)
                 return;
-            // While BGM is off, nothing is loaded or started. Turning it on later through
-            // SetBGM_ON does not start a track.
+            // While BGM is off, nothing is loaded or started. SetBGM_ON starts no track, so a
+            // caller that turns BGM on plays its track again.
             if (!settings.bgmActive)
                 return;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using ELNOVO.Manager;
 using Global;
 using DG.Tweening;
-using BO.Info;
 
 namespace Lobby.UI
 {
@@ -72,6 +71,8 @@ namespace Lobby.UI
 		{
             SoundMgr.Inst.SetBGM_ON(true);
             SoundMgr.Inst.SetSFX_ON(true);
+            // SetBGM_ON starts no track, so the lobby's BGM is played here.
+            SoundMgr.BGM(controller.bgmKey);
             // The click plays after SFX is switched on, and setSoundInactive plays none.
             SoundMgr.CLICK();
 
