@@ -4,6 +4,7 @@ using System.Linq;
 using Data;
 using ELNOVO.Manager;
 using Game;
+using Tutorial;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -14,6 +15,25 @@ using Xunit;
 public class RuleTests
 {
     static int sceneIndex = 100;
+
+    public RuleTests()
+    {
+        Environment.CurrentDirectory = Example.NewFolder();
+    }
+
+    /// <summary>
+    /// A falling prefab: a child of an inactive shelf gets no lifecycle, as a prefab doesn't.
+    /// </summary>
+    static GameObject falling()
+    {
+        var shelf = new GameObject("Prefabs");
+        shelf.SetActive(false);
+        var g = new GameObject("Falling");
+        g.transform.SetParent(shelf.transform);
+        g.AddComponent<Rigidbody2D>();
+        g.AddComponent<ItemMovement>();
+        return g;
+    }
 
     static void load(Action _build)
     {
@@ -60,7 +80,6 @@ public class RuleTests
     [Fact]
     public void SavedSoundSettingsSetVolumesFromFlagsAtLaunch()
     {
-        Environment.CurrentDirectory = Example.NewFolder();
         ES2.Init();
         File.WriteAllText(Path.Combine(Application.persistentDataPath, SoundSettings.SAVE_FILE_KEY),
             "{\"bgmActive\": false, \"bgmVolume\": 1.0, \"sfxActive\": true, \"sfxVolume\": 0.0}");
@@ -69,5 +88,69 @@ public class RuleTests
         Assert.False(SoundMgr.Inst.settings.bgmActive);
         Assert.Equal(0f, SoundMgr.Inst.settings.bgmVolume);
         Assert.Equal(1f, SoundMgr.Inst.settings.sfxVolume);
+    }
+
+    [Fact]
+    public void ItemsAndObstaclesTurnSolidWhenTheScoreReachesTheirIdx()
+    {
+        var item = new GameObject("Item").AddComponent<ItemBehavior>();
+        var obstacle = new GameObject("Obstacle").AddComponent<ObstacleBehavior>();
+        item.rigid = item.gameObject.AddComponent<Rigidbody2D>();
+        obstacle.rigid = obstacle.gameObject.AddComponent<Rigidbody2D>();
+        item.spr = item.gameObject.AddComponent<SpriteRenderer>();
+        obstacle.spr = obstacle.gameObject.AddComponent<SpriteRenderer>();
+        item.idx = obstacle.idx = 2;
+
+        item.SetActivation(1);
+        obstacle.SetActivation(1);
+        Assert.False(item.rigid.simulated || obstacle.rigid.simulated);
+        Assert.Equal(0.5f, item.spr.color.a);
+        item.SetActivation(2);
+        obstacle.SetActivation(2);
+        Assert.True(item.rigid.simulated && obstacle.rigid.simulated);
+        Assert.Equal(1f, obstacle.spr.color.a);
+        Assert.Equal(0f, obstacle.spr.color.r);
+    }
+
+    [Fact]
+    public void TutorialObstaclesSpawnAtFixedPlacesSlowlyWithAHighlight()
+    {
+        SavedData.Instance.seenTutorial = false;
+        load(() =>
+        {
+            var generator = new GameObject("ObstacleGenerator").AddComponent<ObstacleGenerator>();
+            generator.itemsToGenerate = new[] { falling() };
+            generator.highlightObject = new GameObject("Highlight");
+            generator.highlightObject.transform.SetParent(generator.itemsToGenerate[0].transform.parent);
+            generator.highlightObject.AddComponent<SpriteRenderer>();
+            var tutorial = new GameObject("Tutorial").AddComponent<TutorialControl>();
+            tutorial.guide = new GameObject("Guide");
+            tutorial.obstacleGenerator = generator;
+        });
+        EngineLoop.Run(10f);
+        var spawned = UnityEngine.Object.FindObjectsOfType<ItemMovement>();
+        Assert.True(spawned.Length >= 3);
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal(2.5f * (i - 1), spawned[i].transform.position.x);
+            Assert.Single(spawned[i].GetComponentsInChildren<SpriteRenderer>());
+            Assert.Equal(1f, spawned[i].minSpeed, 3);
+            Assert.Equal(8f / 3f, spawned[i].maxSpeed, 3);
+        }
+    }
+
+    [Fact]
+    public void GeneratedItemsFallAndAreDestroyedBelowTheScreen()
+    {
+        load(() =>
+        {
+            new GameObject("ItemGenerator").AddComponent<ItemGenerator>().itemsToGenerate = new[] { falling() };
+        });
+        EngineLoop.Run(1.5f);
+        var first = UnityEngine.Object.FindObjectsOfType<ItemMovement>()[0];
+        Assert.True(first.transform.position.y < 9f);
+        EngineLoop.Run(7f);
+        Assert.True(first == null);
+        Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<ItemMovement>());
     }
 }

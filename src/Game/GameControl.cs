@@ -186,7 +186,7 @@ namespace Game
                 gItemContainer.SetActive(false);
                 SceneControl.load(SceneControl.RESULT_SCENE, LoadSceneMode.Additive);
 
-                SoundMgr.SFX("game_over");
+                SoundMgr.SFX(SOUND.SFX_OVER);
                 Debug.Log(GameResult.Last);
             }
         }
@@ -224,7 +224,11 @@ namespace Game
                     Platform.Analytics.Inst.onLevelCleared(Global.GLOBAL.bLevelCleared[(int)Global.GLOBAL.iMode][Global.GLOBAL.iSelectLevel]);
                     Platform.Analytics.Inst.onLevelClearedFunnel();
 
-                    // 클리어 했음
+                    // 클리어 했음. A first clear adds one to the mode's progress.
+                    if (!Global.GLOBAL.bLevelCleared[(int)Global.GLOBAL.iMode][Global.GLOBAL.iSelectLevel])
+                    {
+                        Global.GLOBAL.iLevel[(int)Global.GLOBAL.iMode]++;
+                    }
                     Global.GLOBAL.bLevelCleared[(int)Global.GLOBAL.iMode][Global.GLOBAL.iSelectLevel] = true;
 
                     gItemContainer.SetActive(false);

@@ -36,6 +36,8 @@ namespace Game
 
         public void updateScore()
         {
+            scoreCounter.text = score.ToString();
+            bestScoreCounter.text = Data.SavedData.Instance.bestScore.ToString();
         }
 
         public void increaseScore(int _amount)

@@ -252,6 +252,8 @@ namespace Global
             yield return new WaitForSecondsRealtime(Instance.sceneMovementLockTime);
             yield return SceneManager.UnloadSceneAsync(RESULT_SCENE);
             yield return SceneManager.UnloadSceneAsync(GAME_SCENE);
+            // lobbyToGame unloaded select, so it is loaded again before it is activated.
+            yield return SceneManager.LoadSceneAsync(SELECT_SCENE, LoadSceneMode.Additive);
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(SELECT_SCENE));
 
             if (Instance.sceneLoadBlocker != null)
