@@ -131,8 +131,9 @@ namespace ELNOVO.Manager
                             GameObject.Destroy(node.Value);
                             sfxObjects.Remove(node);
                         }
-                        else if (sfxAudio.clip != null)
+                        else
                         {
+                            // A clip that failed to load never plays, so its object goes too.
                             if (!sfxAudio.isPlaying)
                             {
                                 GameObject.Destroy(node.Value);
