@@ -80,7 +80,6 @@ namespace Data
         {
             if (SoundMgr.Inst != null)
             {
-                SoundSettings settings = null;
                 // Saves the live settings object, including the volumes derived from the on/off
                 // flags.
                 if (SoundMgr.Inst.settings != null)

@@ -90,14 +90,11 @@ namespace Game
                 LevelData data = replica.GetComponent<LevelData>();
                 if (data != null)
                 {
-                    // data2 refers to the same object as data.
-                    Data.LevelData data2 = data as Data.LevelData;
-
                     // Config pillars
                     if (leftPillar != null)
                     {
-                        leftPillar.lowerPillarLimit = data2.minWaterHeight;
-                        leftPillar.upperPillarLimit = data2.maxWaterHeight;
+                        leftPillar.lowerPillarLimit = data.minWaterHeight;
+                        leftPillar.upperPillarLimit = data.maxWaterHeight;
 
                         leftPillar.setRevers();
                         leftPillar.setFirstPosition();
@@ -107,8 +104,8 @@ namespace Game
                         // A right-side limit of 0 falls back to the left value. Example:
                         // minWaterHeight -5 with minWaterHeight_R 0 gives -5, so exactly 0 cannot
                         // be chosen for the right side.
-                        rightPillar.lowerPillarLimit = (data2.minWaterHeight_R == 0.0f? data2.minWaterHeight : data2.minWaterHeight_R);
-                        rightPillar.upperPillarLimit = (data2.maxWaterHeight_R == 0.0f? data2.maxWaterHeight : data2.maxWaterHeight_R);
+                        rightPillar.lowerPillarLimit = (data.minWaterHeight_R == 0.0f? data.minWaterHeight : data.minWaterHeight_R);
+                        rightPillar.upperPillarLimit = (data.maxWaterHeight_R == 0.0f? data.maxWaterHeight : data.maxWaterHeight_R);
 
                         rightPillar.setRevers();
                         rightPillar.setFirstPosition();
@@ -117,16 +114,16 @@ namespace Game
                     float fSet = 0.0f;
                     // Paddle and ball start at the top limit normally, and at the bottom limit
                     // when GLOBAL.bRevers is set.
-                    if(!GLOBAL.bRevers)fSet = data2.maxWaterHeight;
-                    else fSet = data2.minWaterHeight;
+                    if(!GLOBAL.bRevers)fSet = data.maxWaterHeight;
+                    else fSet = data.minWaterHeight;
 
                     // paddlIdx must be a valid index into paddle. Only the chosen paddle is
                     // activated.
-                    paddle[data2.paddlIdx].SetActive(true);
+                    paddle[data.paddlIdx].SetActive(true);
                     // Example: maxWaterHeight 4 puts the paddle at y 4.8 and the ball at y 5.3,
                     // 0.5 above it.
-                    paddle[data2.paddlIdx].GetComponent<GamePaddle>().SetFirstPosition(fSet + 0.8f);
-                    ball.SetFirstPosition(data2.ballStartX, fSet + 1.3f);
+                    paddle[data.paddlIdx].GetComponent<GamePaddle>().SetFirstPosition(fSet + 0.8f);
+                    ball.SetFirstPosition(data.ballStartX, fSet + 1.3f);
                 }
 
                 listItem = new List<ItemBehavior>();

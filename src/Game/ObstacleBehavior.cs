@@ -72,7 +72,7 @@ namespace Game
 
             if (destroyFX != null)
             {
-                GameObject burnerEffect = GameObject.Instantiate(destroyFX, gameObject.transform.position, Quaternion.identity);
+                GameObject.Instantiate(destroyFX, gameObject.transform.position, Quaternion.identity);
             }
 
             Object.Destroy(this.gameObject);

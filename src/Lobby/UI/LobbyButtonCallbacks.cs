@@ -58,7 +58,7 @@ namespace Lobby.UI
 			Debug.Log("TouchRight");
 
 			GLOBAL.iMode++;
-			if ((int)GLOBAL.iMode > (int)DEFINE.MODE.MODE3)
+			if (GLOBAL.iMode > DEFINE.MODE.MODE3)
 			{
 				GLOBAL.iMode = DEFINE.MODE.CLASSIC;
 			}
