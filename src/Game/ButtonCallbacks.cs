@@ -1,6 +1,7 @@
 using UnityEngine;
 using ELNOVO.Manager;
 using UnityEngine.SceneManagement;
+using Global;
 
 namespace Game
 {
@@ -14,9 +15,9 @@ namespace Game
         /// </summary>
         public void reloadScene()
         {
-            // Loads by build index 1, so the scene order in the build settings decides which scene
-            // this is.
-            SceneManager.LoadScene(1);
+            // Loads by build index, so the scene order in the build settings must follow
+            // DEFINE.SCENE.
+            SceneManager.LoadScene((int)DEFINE.SCENE.LOBBY);
         }
 
 

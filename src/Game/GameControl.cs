@@ -231,7 +231,7 @@ namespace Game
                     gItemContainer.SetActive(false);
                     SceneControl.load(SceneControl.RESULT_SCENE, LoadSceneMode.Additive);
 
-                    SoundMgr.SFX("clear");
+                    SoundMgr.SFX(SOUND.SFX_CLEAR);
                 }
             }
         }
