@@ -95,8 +95,8 @@ static class Program
         Console.WriteLine("logo: " + DOTween.PlayingId(logo));
         var bgm = SoundMgr.Inst?.bgmAudio;
         Console.WriteLine("bgm: " + (bgm != null && bgm.isPlaying ? bgm.clip.name + " " + bgm.volume : "none"));
-        Console.WriteLine("played: " + string.Join(" ", AudioSource.started));
-        AudioSource.started.Clear();
+        Console.WriteLine("played: " + string.Join(" ", AudioSource.startedClips));
+        AudioSource.startedClips.Clear();
         Console.WriteLine("sfx objects: " + (SoundMgr.Inst?.sfxObjects.Count ?? 0));
         Console.WriteLine("pillars: " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<PillarControl>().Select(p => p.name + "=" + p.pillarRigidbody.position.y.ToString("F2"))));
         if (ball != null && ball.gameObject.activeInHierarchy)

@@ -167,7 +167,7 @@ namespace UnityEngine
         /// <summary>
         /// Names of the clips started, oldest first, for the host to read and clear.
         /// </summary>
-        public static readonly List<string> started = new List<string>();
+        public static readonly List<string> startedClips = new List<string>();
 
         public AudioClip clip;
         public float volume = 1f;
@@ -184,7 +184,7 @@ namespace UnityEngine
             if (_clip == null) return;
             _playing = true;
             _until = Time.time + _clip.length;
-            started.Add(_clip.name);
+            startedClips.Add(_clip.name);
         }
 
         public void Stop() { _playing = false; }

@@ -46,14 +46,14 @@ namespace Global
         {
             if (Instance != null)
             {
-                bool checker = false;
+                bool bDelay = false;
                 // Select and result hide the lobby's sound button before loading. Select also
                 // waits 0.4 s instead of sceneMovementLockTime (0.2 s by default).
                 if (_sceneName == SELECT_SCENE || _sceneName == RESULT_SCENE )
                 {
                     if (_sceneName == SELECT_SCENE)
                     {
-                        checker = true;
+                        bDelay = true;
                     }
 
                     GameObject _g = GameObject.Find("LobbyControl");
@@ -76,7 +76,7 @@ namespace Global
                     Instance.sceneLoadBlocker.SetActive(true);
                 }
 
-                Instance.StartCoroutine(loadScene(_sceneName, _mode,checker));
+                Instance.StartCoroutine(loadScene(_sceneName, _mode,bDelay));
                 return true;
             }
             return false;
